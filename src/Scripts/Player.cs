@@ -86,6 +86,8 @@ public class PlayerRotation : MonoBehaviour
     void Start()
     {
         SelWeapon = WEAPON_TT;
+        pluginClassP = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+        jObjectP = pluginClassP.GetStatic<AndroidJavaObject>("currentActivity");
         rectFire = new Rect(SW - SH * 0.237f, SH - SH * 0.9f, SH * 0.216f, SH * 0.216f);
         cameraVec = cameraPos.transform.position;
         SPlayerProperties.loadPlayerProperties();
@@ -184,7 +186,7 @@ public class PlayerRotation : MonoBehaviour
 
             float healthBarWidth;
             if (PlayerProperties.playerHealth == 1000)
-                healthBarWidth = (((currentHealth / 100) * btnHealthWidth)/1.23f);
+                healthBarWidth = btnHealthWidth / 1.23f;
             else
             {
                 currentHealth = PlayerProperties.playerHealth;

@@ -97,6 +97,7 @@ public class SoldierAI : MonoBehaviour
             print(hit.collider.tag);
             if (hit.collider.tag == "Player")
             {
+                PlayerProperties.playerHealth -= enemyHit;
             }
         }
     }
