@@ -11,11 +11,12 @@ while ((line = Console.ReadLine()) != null)
     if (line.Trim() == "") continue;
     try
     {
-        if (!Level.Play(line)) Console.WriteLine("unknown input: " + line);
+        if (!Level.Play(line)) throw new FormatException();
     }
     catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is ArgumentException)
     {
-        Console.WriteLine("bad input: " + line);
+        Console.WriteLine("unknown input: " + line + " (use tap X Y, key Escape or wait S)");
+        continue;
     }
     Console.WriteLine("time " + Time.time.ToString("0.00") + " s" + (Camera.main ? ", field of view " + Camera.main.fieldOfView : ""));
     Console.WriteLine("screen:");
