@@ -62,6 +62,13 @@ public class PlayerTests
         Assert.Equal(2, GameObject.Find("Player").transform.position.y);
         foreach (string happened in new[] { "GunTT plays TTFire", "sound TTFireSound", "spawned FireEffect(Clone)", "Soldier plays StandingGetHit" })
             Assert.Contains(happened, Engine.log);
+        var soldier = GameObject.Find("Soldier");
+        var other = UnityEngine.Object.Instantiate(soldier, soldier.transform.position - new Vector3(0, 0, 3), Quaternion.identity);
+        Level.Play("wait 1");
+        Level.Play("tap 738 380");
+        Level.Play("wait 0.1");
+        Assert.NotNull(GameObject.Find("Soldier(Clone)"));
+        UnityEngine.Object.Destroy(other);
         Level.Play("wait 1");
         Level.Play("tap 738 380");
         Level.Play("wait 0.1");

@@ -20,9 +20,14 @@ public class SoldierTests
         Assert.False(soldier.GetComponent<NavMeshAgent>().enabled);
         Assert.True(soldier.transform.forward.z < -0.99f);
         Assert.Contains("spawned Flame(Clone)", Engine.log);
-        Assert.InRange(PlayerProperties.playerHealth, 1, 999);
+        Assert.InRange(PlayerProperties.playerHealth, 1000 - 3 * 4, 1000);
         Level.Play("wait 30");
         Assert.Equal(stop.z, soldier.transform.position.z);
+        Camera.main.transform.position = new Vector3(0, 1.5f, -2);
+        Level.Play("wait 0.5");
+        Assert.True(soldier.GetComponent<NavMeshAgent>().enabled);
+        Assert.InRange(soldier.transform.position.z, 8, stop.z - 1);
+        Level.Play("wait 600");
         Assert.True(PlayerTests.Shown("label Game Over"));
     }
 

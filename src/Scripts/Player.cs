@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using System.Collections.Generic;
 [System.Serializable]
 [RequireComponent(typeof(CharacterController))]
 public class PlayerRotation : MonoBehaviour
@@ -32,6 +33,7 @@ public class PlayerRotation : MonoBehaviour
     public object x;
     public float speed = 0.8f;
     public int enemyPower = 2;
+    private Dictionary<GameObject, int> enemyHits = new Dictionary<GameObject, int>();
     public int playerGunBurst = 30;
     public int DplayerGunBurst = 8;
     public int rlGunBurst = 1;
@@ -368,14 +370,14 @@ public class PlayerRotation : MonoBehaviour
                 {
                     GameObject fireEffect = (GameObject)Instantiate(prefebFireEffect, hit.point, transform.rotation);
                     Destroy(fireEffect, 0.25f);
-                    enemyPower--;
+                    enemyHits[hit.collider.gameObject] = enemyHits.ContainsKey(hit.collider.gameObject) ? enemyHits[hit.collider.gameObject] + 1 : 1;
                     hit.collider.gameObject.animation.Play("StandingGetHit");
-                    if (enemyPower == 0)
+                    if (enemyHits[hit.collider.gameObject] == enemyPower)
                     {
                         Destroy(hit.collider.gameObject);
                         GameObject enemyRegdoll = (GameObject)Instantiate(enemyRegdollPrefab, hit.point - new Vector3(0, 1.8f, 0), transform.rotation);
                         Destroy(enemyRegdoll, 5.0f);
-                        enemyPower = 2;
+                        enemyHits.Remove(hit.collider.gameObject);
                     }
                 }
                 // Container

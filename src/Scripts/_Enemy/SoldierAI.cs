@@ -52,6 +52,7 @@ public class SoldierAI : MonoBehaviour
             }
             else
             {
+                agent.enabled = !model.animation.IsPlaying("Die_knocked_backward");
                 agent.SetDestination(targetPoint.position);
                 model.animation.Play(moveAnim.name);
             }
@@ -69,7 +70,11 @@ public class SoldierAI : MonoBehaviour
             rotation.z = 0;
             transform.rotation = rotation;
             localSpeed = 0;
-            Attack();
+            if (Time.time > nextFire)
+            {
+                nextFire = Time.time + fireRate;
+                Attack();
+            }
         }
     }
 
