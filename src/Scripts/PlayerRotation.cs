@@ -71,7 +71,7 @@ public class PlayerRotation : MonoBehaviour
     private Texture texStand, texSit, targetPointer, texDReload, clockBG, clockFG, texResume, texRestart, texMenu, texBG;
     public float clockFGMaxWidth;
     public float currentHealth;
-    private object startTime;
+    private float startTime;
     private int btnHealthX;
     private int btnHealthY;
     private int btnHealthWidth;
@@ -129,7 +129,6 @@ public class PlayerRotation : MonoBehaviour
 
     void Update()
     {
-        Transform cameraTransform = GameObject.Find("Main Camera").transform;
         if (Input.GetKeyDown(KeyCode.Escape))
         {
             isPause = true;
@@ -334,9 +333,8 @@ public class PlayerRotation : MonoBehaviour
                 if (PlayerPrefs.GetString("SoundOn") == "True")
                     AudioSource.PlayClipAtPoint(TTFireSound, transform.position);
                 StartCoroutine(checkHit());
-                var pos = transform.position.y + 0.5f;
                 Vector3 characterPos = character.transform.position;
-                characterPos.y = pos;
+                characterPos.y = transform.position.y + 0.5f;
                 character.transform.position = characterPos;
                 DplayerGunBurst -= 1;
             }

@@ -14,7 +14,6 @@ public class RotatetowardsTarget : MonoBehaviour
 
     public static void rotateTowardPoint(GameObject target, GameObject objectPos)
     {
-        target = target;
         Vector3 direction = target.transform.position - objectPos.transform.position;
         float speed = 2 * Time.deltaTime;
         Vector3 newDirection = Vector3.RotateTowards(objectPos.transform.forward, direction, speed, 0.0f);

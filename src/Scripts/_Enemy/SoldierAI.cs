@@ -91,7 +91,6 @@ public class SoldierAI : MonoBehaviour
 
         Vector3 targetH = checkHitByEnemy.transform.position - transform.position;
         RaycastHit hit;
-        hit = new RaycastHit();
         int enemyHit = UnityEngine.Random.Range(0, 5);
         if (Physics.Raycast(transform.position, targetH, out hit))
         {
